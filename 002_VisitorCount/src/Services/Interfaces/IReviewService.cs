@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace VisitorCount.Services.Interfaces
+{
+    public interface IReviewService
+    {
+        Task PromptForReview();
+
+        void OpenStorePage();
+    }
+}
