@@ -23,12 +23,16 @@ namespace VisitorCount
 
         protected override void OnStart()
         {
-            // Runs off the UI thread so start-up is not held up by the review prompt.
+            // Runs off the UI thread so start-up is not held up by the review prompt; the window is
+            // changed on the UI thread, as Android allows no other.
             ThreadPool.QueueUserWorkItem(async _ =>
             {
-                Ioc.Resolve<ILowLevelFunctionService>().SetKeepScreenOn(Ioc.Resolve<ISettingsService>().KeepScreenOn);
-                // Throws if the counter_background_top resource is missing or is not a Color.
-                Ioc.Resolve<ILowLevelFunctionService>().SetStatusBarColor((Color)Current.Resources["counter_background_top"]);
+                await Device.InvokeOnMainThreadAsync(() =>
+                {
+                    Ioc.Resolve<ILowLevelFunctionService>().SetKeepScreenOn(Ioc.Resolve<ISettingsService>().KeepScreenOn);
+                    // Throws if the counter_background_top resource is missing or is not a Color.
+                    Ioc.Resolve<ILowLevelFunctionService>().SetStatusBarColor((Color)Current.Resources["counter_background_top"]);
+                });
 
                 await Ioc.Resolve<IReviewService>().PromptForReview();
             });
@@ -42,8 +46,11 @@ namespace VisitorCount
         {
             ThreadPool.QueueUserWorkItem(async _ =>
             {
-                Ioc.Resolve<ILowLevelFunctionService>().SetKeepScreenOn(Ioc.Resolve<ISettingsService>().KeepScreenOn);
-                Ioc.Resolve<ILowLevelFunctionService>().SetStatusBarColor((Color)Current.Resources["counter_background_top"]);
+                await Device.InvokeOnMainThreadAsync(() =>
+                {
+                    Ioc.Resolve<ILowLevelFunctionService>().SetKeepScreenOn(Ioc.Resolve<ISettingsService>().KeepScreenOn);
+                    Ioc.Resolve<ILowLevelFunctionService>().SetStatusBarColor((Color)Current.Resources["counter_background_top"]);
+                });
 
                 await Ioc.Resolve<IReviewService>().PromptForReview();
             });

@@ -10,12 +10,15 @@ namespace VisitorCount.Droid.Services
         {
             try
             {
-                // Any exception, including a failed cast of MainActivity.Context, is swallowed, so
+                // Any exception, including a failed cast of MainActivity.Context, is reported, and
                 // the flag may stay unchanged.
                 if (active) ((Android.App.Activity)MainActivity.Context).Window?.AddFlags(Android.Views.WindowManagerFlags.KeepScreenOn);
                 else ((Android.App.Activity)MainActivity.Context).Window?.ClearFlags(Android.Views.WindowManagerFlags.KeepScreenOn);
             }
-            catch { }
+            catch (System.Exception exception)
+            {
+                AnalyticsService.TrackErrorInternal(exception);
+            }
         }
 
         public void SetStatusBarColor(Color color)
