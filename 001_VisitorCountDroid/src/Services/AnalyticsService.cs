@@ -7,7 +7,6 @@ using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using VisitorCount.Services.Interfaces;
 using Xamarin.Forms.Platform.Android;
-using AppCenterField = Microsoft.AppCenter.Analytics.Analytics;
 using Android.OS;
 using Microsoft.AppCenter.Crashes;
 
@@ -30,7 +29,7 @@ namespace VisitorCount.Droid.Services
             AppCenter.Start("YOUR_APPCENTER_APP_SECRET",
       typeof(Analytics), typeof(Crashes));
             _firebaseAnalytics.SetCurrentScreen(_activity, "Loading", null);
-            AppCenterField.TrackEvent("Loading");
+            Analytics.TrackEvent("Loading");
         }
         static FirebaseAnalytics _firebaseAnalytics;
         public void SetScreen(string screenName)
@@ -38,7 +37,7 @@ namespace VisitorCount.Droid.Services
             _firebaseAnalytics.SetCurrentScreen(_activity, screenName, null);
             // App Center gets the screen name with spaces removed, so "Main Page" is logged as
             // "MainPage".
-            AppCenterField.TrackEvent(screenName.Replace(" ", ""));
+            Analytics.TrackEvent(screenName.Replace(" ", ""));
         }
         static Dictionary<string, string> GetSystemProperties()
         {
@@ -55,14 +54,14 @@ namespace VisitorCount.Droid.Services
 
         public void TrackEvent(string eventName)
         {
-            AppCenterField.TrackEvent(eventName, GetSystemProperties());
+            Analytics.TrackEvent(eventName, GetSystemProperties());
             // Spaces are stripped for Firebase only; App Center keeps the name as given, so "Visit
             // Added" is logged as "VisitAdded" in Firebase.
             _firebaseAnalytics.LogEvent(eventName.Replace(" ", ""),null);
         }
         public static void TrackEventInternal(string eventName)
         {
-            AppCenterField.TrackEvent(eventName, GetSystemProperties());
+            Analytics.TrackEvent(eventName, GetSystemProperties());
             _firebaseAnalytics.LogEvent(eventName.Replace(" ", ""), null);
         }
 
