@@ -60,11 +60,11 @@ namespace VisitorCount
             return Resolver.Resolve<T>(Container);
         }
 
-        public static T Resolve<T>(object paramerter)
+        public static T Resolve<T>(object parameter)
         {
             // The parameter is registered as an instance in the shared container and stays there
             // for later resolutions.
-            Container.UseInstance(paramerter);
+            Container.UseInstance(parameter);
 
             return Resolver.Resolve<T>(Container);
         }
