@@ -47,7 +47,7 @@ namespace VisitorCount.Droid.Services
             d.Add("Hardware", Build.Hardware);
             d.Add("Device", Build.Device);
             d.Add("CpuAbi", Build.CpuAbi);
-            d.Add("OS", "Android" + " " + Build.VERSION.Release);
+            d.Add("OS", "Android " + Build.VERSION.Release);
             return d;
         }
 
