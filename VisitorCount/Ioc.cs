@@ -43,7 +43,6 @@ namespace VisitorCount
             Resolve<ISettingsService>();
             Resolve<IReviewService>();
             Resolve<IDataService>();
-            Resolve<IDataService>();
             Resolve<IAnalyticsService>();
             Resolve<ILowLevelFunctionService>();
             Resolve<MainPageFlyoutViewModel>();
